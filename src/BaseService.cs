@@ -1,0 +1,118 @@
+using Models;
+using System;
+using System.Data.Entity;
+using System.Linq;
+using System.Linq.Expressions;
+using System.Threading.Tasks;
+
+namespace DAL
+{
+    /// <summary>
+    /// T needs a parameterless constructor because the delete methods build stub entities that
+    /// carry only an Id.
+    /// </summary>
+    public class BaseService<T> where T : BaseEntity, new()
+    {
+        /// <summary>
+        /// A static field in a generic class is one per closed T, so every service over the same T
+        /// shares this context.
+        /// </summary>
+        public static UserInfoContext DbContexts = new UserInfoContext();
+        /// <summary>
+        /// 异步添加
+        /// </summary>
+        /// <param name="t"></param>
+        /// <returns></returns>
+        public async Task AddAsync(T t)
+        {
+            DbContexts.Set<T>().Add(t);
+            await DbContexts.SaveChangesAsync();
+        }
+        /// <summary>
+        /// 异步修改
+        /// </summary>
+        /// <param name="t"></param>
+        /// <returns></returns>
+        public int EditAsync(T t)
+        {
+            // Modified marks every property as changed, so all columns are written, not only the
+            // ones edited.
+            DbContexts.Entry<T>(t).State = System.Data.Entity.EntityState.Modified;
+            return  DbContexts.SaveChanges();
+        }
+        /// <summary>
+        /// 删除
+        /// </summary>
+        /// <param name="id"></param>
+        /// <returns></returns>
+        public  int TrueRemoveAsync(int id)
+        {
+            // A stub holding just the key lets EF issue the delete without loading the row first.
+            var t = new T();
+            t.Id = id;
+            DbContexts.Entry<T>(t).State = System.Data.Entity.EntityState.Deleted;
+            return    DbContexts.SaveChanges();
+        }
+
+        /// <summary>
+        /// 查询所有
+        /// </summary>
+        /// <returns></returns>
+        public IQueryable<T> GetAll()
+        {
+            var psuserInfo = DbContexts.Set<T>();
+            // Builds m => m.IsRemoved == false so every query here skips soft-deleted rows.
+            var parameterExpression = Expression.Parameter(typeof(T), "m");
+            return
+            psuserInfo.Where(Expression.Lambda<Func<T, bool>>(
+               Expression.Equal(Expression.Property(parameterExpression, typeof(BaseEntity).GetMethod("get_IsRemoved")),
+                                 Expression.Constant(false, typeof(bool))), parameterExpression)).AsNoTracking();
+        }
+
+        /// <summary>
+        /// 按条件查询
+        /// </summary>
+        /// <param name="predicate"></param>
+        /// <returns></returns>
+        public IQueryable<T> GetWhere(Expression<Func<T, bool>> predicate)
+        {
+            return
+                 GetAll().Where(predicate);
+        }
+        /// <summary>
+        /// 按ID查询
+        /// </summary>
+        /// <param name="id"></param>
+        /// <returns></returns>
+        public T GetOne(int id)
+        {
+            {
+                // The id is read from an object property, so EF passes it as a query parameter
+                // rather than a literal. First throws when no live row matches.
+                var parameterExpression = Expression.Parameter(typeof(T), "m");
+                return
+                    GetAll().First(
+                       Expression.Lambda<Func<T, bool>>(Expression.Equal(Expression.Property(parameterExpression, "Id"),
+                                                     Expression.Property(Expression.Constant(new { id }), "id")),
+                       parameterExpression));
+            }
+        }
+
+        /// <summary>
+        /// 逻辑删除
+        /// </summary>
+        /// <param name="id"></param>
+        /// <returns></returns>
+        public int IsRemove(int id)
+        {
+            var t = new T();
+            t.Id = id;
+            // Attaching as Unchanged before the change means only IsRemoved is detected and
+            // written. Setting it before attaching would not be tracked.
+            DbContexts.Entry<T>(t).State = System.Data.Entity.EntityState.Unchanged;
+
+            t.IsRemoved = true;
+            return DbContexts.SaveChanges();
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using Models;
+
+namespace DAL
+{
+    /// <summary>
+    /// Inherits add, edit, delete and query operations for GoodFriend rows.
+    /// </summary>
+    internal class CommentService : BaseService<GoodFriend>
+    {
+    }
+}
