@@ -26,7 +26,14 @@ namespace DAL
         public async Task AddAsync(T t)
         {
             DbContexts.Set<T>().Add(t);
-            await DbContexts.SaveChangesAsync();
+            try
+            {
+                await DbContexts.SaveChangesAsync();
+            }
+            finally
+            {
+                DbContexts.Entry<T>(t).State = System.Data.Entity.EntityState.Detached;
+            }
         }
         /// <summary>
         /// 异步修改
@@ -38,7 +45,14 @@ namespace DAL
             // Modified marks every property as changed, so all columns are written, not only the
             // ones edited.
             DbContexts.Entry<T>(t).State = System.Data.Entity.EntityState.Modified;
-            return  DbContexts.SaveChanges();
+            try
+            {
+                return  DbContexts.SaveChanges();
+            }
+            finally
+            {
+                DbContexts.Entry<T>(t).State = System.Data.Entity.EntityState.Detached;
+            }
         }
         /// <summary>
         /// 删除
@@ -51,7 +65,14 @@ namespace DAL
             var t = new T();
             t.Id = id;
             DbContexts.Entry<T>(t).State = System.Data.Entity.EntityState.Deleted;
-            return    DbContexts.SaveChanges();
+            try
+            {
+                return    DbContexts.SaveChanges();
+            }
+            finally
+            {
+                DbContexts.Entry<T>(t).State = System.Data.Entity.EntityState.Detached;
+            }
         }
 
         /// <summary>
@@ -112,7 +133,14 @@ namespace DAL
             DbContexts.Entry<T>(t).State = System.Data.Entity.EntityState.Unchanged;
 
             t.IsRemoved = true;
-            return DbContexts.SaveChanges();
+            try
+            {
+                return DbContexts.SaveChanges();
+            }
+            finally
+            {
+                DbContexts.Entry<T>(t).State = System.Data.Entity.EntityState.Detached;
+            }
         }
     }
 }
