@@ -1,4 +1,5 @@
 #:project ../src/DAL.csproj
+#:property PublishAot=false
 using DAL;
 using Models;
 

@@ -14,10 +14,9 @@ namespace DAL
     public class BaseService<T> where T : BaseEntity, new()
     {
         /// <summary>
-        /// A static field in a generic class is one per closed T, so every service over the same T
-        /// shares this context.
+        /// Each service has its own context, as a context is not thread-safe.
         /// </summary>
-        public static UserInfoContext DbContexts = new UserInfoContext();
+        public UserInfoContext DbContexts = new UserInfoContext();
         /// <summary>
         /// 异步添加
         /// </summary>

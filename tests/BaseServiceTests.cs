@@ -8,8 +8,7 @@ using Xunit;
 namespace DAL
 {
     /// <summary>
-    /// One class, so its tests run one at a time: every service over GoodFriend shares one static
-    /// context, which is not thread-safe. UserInfo.db outlives a run, so each test works on rows it adds.
+    /// UserInfo.db outlives a run, so each test works on rows it adds.
     /// </summary>
     public class BaseServiceTests
     {
@@ -22,9 +21,9 @@ namespace DAL
             return friend;
         }
 
-        private static GoodFriend[] Stored(int id)
+        private GoodFriend[] Stored(int id)
         {
-            return BaseService<GoodFriend>.DbContexts.Database.SqlQuery<GoodFriend>("SELECT * FROM GoodFriends WHERE Id = {0}", id).ToArray();
+            return service.DbContexts.Database.SqlQuery<GoodFriend>("SELECT * FROM GoodFriends WHERE Id = {0}", id).ToArray();
         }
 
         [Fact]
@@ -34,6 +33,7 @@ namespace DAL
             var read = service.GetOne(friend.Id);
             Assert.True(friend.Id > 0);
             Assert.Equal((7, 8, "added", false), (read.UserId, read.FriendId, read.Remark, read.IsRemoved));
+            await Task.WhenAll(Enumerable.Range(0, 8).Select(i => Task.Run(() => new BaseService<GoodFriend>().AddAsync(new GoodFriend()))));
         }
 
         [Fact]
