@@ -80,13 +80,9 @@ namespace DAL
         /// <returns></returns>
         public IQueryable<T> GetAll()
         {
-            var psuserInfo = DbContexts.Set<T>();
-            // Builds m => m.IsRemoved == false so every query here skips soft-deleted rows.
-            var parameterExpression = Expression.Parameter(typeof(T), "m");
+            // Every query here skips soft-deleted rows.
             return
-            psuserInfo.Where(Expression.Lambda<Func<T, bool>>(
-               Expression.Equal(Expression.Property(parameterExpression, typeof(BaseEntity).GetMethod("get_IsRemoved")),
-                                 Expression.Constant(false, typeof(bool))), parameterExpression)).AsNoTracking();
+            DbContexts.Set<T>().Where(m => m.IsRemoved == false).AsNoTracking();
         }
 
         /// <summary>
@@ -106,16 +102,11 @@ namespace DAL
         /// <returns></returns>
         public T GetOne(int id)
         {
-            {
-                // The id is read from an object property, so EF passes it as a query parameter
-                // rather than a literal. First throws when no live row matches.
-                var parameterExpression = Expression.Parameter(typeof(T), "m");
-                return
-                    GetAll().First(
-                       Expression.Lambda<Func<T, bool>>(Expression.Equal(Expression.Property(parameterExpression, "Id"),
-                                                     Expression.Property(Expression.Constant(new { id }), "id")),
-                       parameterExpression));
-            }
+            // The id is captured in a closure, so EF passes it as a query parameter
+            // rather than a literal. First throws when no live row matches.
+            return
+                GetAll().First(
+                    m => m.Id == id);
         }
 
         /// <summary>
